@@ -38,7 +38,6 @@ public class LookThroughObj : MonoBehaviour
         // far away.
         if (Physics.SphereCast(gameObject.transform.position, SpherecheckRadius, gameObject.transform.forward, out hit, Mathf.Infinity))
         {
-            // A hit on a differently tagged object leaves AffectEnabled at its previous value.
             if(hit.collider.gameObject.tag == TagToAffect)
             {
                 // A parent is used as the sign that the object is held, because PickUpObject
@@ -53,6 +52,10 @@ public class LookThroughObj : MonoBehaviour
                 {
                     AffectEnabled = false;
                 }
+            }
+            else
+            {
+                AffectEnabled = false;
             }
         }
         else
