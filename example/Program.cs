@@ -95,12 +95,14 @@ public static class Game
         Image ending = Object.FindObjectOfType<ButtonWinCheck>().EndingImage;
         PickUpObject pickup = Object.FindObjectOfType<PickUpObject>();
         string shown = string.Concat(Object.FindObjectsOfType<HideObject>().Where(h => h.gameObject.layer != 8).Select(h => h.gameObject.name));
+        // Up is positive; adding 0 turns a rounded -0 into 0.
         float pitch = Object.FindObjectOfType<Player_Look>().transform.eulerAngles.x;
+        pitch = MathF.Round(pitch > 180 ? 360 - pitch : -pitch) + 0f;
         return $"{SceneManager.GetActiveScene().name} | clock {Object.FindObjectOfType<BombTimer>().Timer.text} | prompt \"{hints.InteractPrompt.text}\""
             + $" | hint {Name(hints.HintImage.transform.localScale == Vector3.zero ? null : hints.HintImage.sprite)} | ending {Name(ending.enabled ? ending.sprite : null)}"
             + $" | held {Name(pickup.heldobj == pickup.placeholderobj ? null : pickup.heldobj)} | shown {(shown == "" ? "-" : shown)}"
             + $" | pause {(Object.FindObjectOfType<PauseMenu>().PausePanel.activeSelf ? "open" : "closed")} | {cursor}"
-            + $" | at {player.transform.position} yaw {player.transform.eulerAngles.y:0} pitch {(pitch > 180 ? 360 - pitch : -pitch):0}";
+            + $" | at {player.transform.position} yaw {player.transform.eulerAngles.y:0} pitch {pitch:0}";
     }
 
     static string Name(Object thing) => thing == null ? "-" : thing.name;
