@@ -160,15 +160,13 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// An upright box of height and 2 × radius. A move is blocked by what stands in its way above
-    /// stepOffset, stops under what is above it, and ends standing on the collider under it.
+    /// An upright box of height and twice Radius. A move is blocked by what stands in its way above
+    /// StepOffset, stops under what is above it, and ends standing on the collider under it.
     /// </summary>
     public class CharacterController : Collider
     {
-        const float Skin = 0.01f;
+        const float Skin = 0.01f, Radius = 0.5f, StepOffset = 0.3f;
         public float height = 2;
-        public float radius = 0.5f;
-        public float stepOffset = 0.3f;
         public float slopeLimit = 45;
         public CollisionFlags collisionFlags;
         float fallSpeed;
@@ -179,7 +177,7 @@ namespace UnityEngine
         {
             center = transform.position;
             rotation = Quaternion.identity;
-            half = new Vector3(radius, height / 2, radius);
+            half = new Vector3(Radius, height / 2, Radius);
         }
 
         // Speed in units a second; its y is ignored and gravity is added.
@@ -198,9 +196,9 @@ namespace UnityEngine
             if (side.magnitude > 0)
             {
                 bool blocked = false;
-                foreach (float rise in new[] { stepOffset - height / 2, 0, height / 2 - Skin })
+                foreach (float rise in new[] { StepOffset - height / 2, 0, height / 2 - Skin })
                 {
-                    blocked |= Physics.Cast(position + Vector3.up * rise, 0, side, out _, side.magnitude + radius, transform);
+                    blocked |= Physics.Cast(position + Vector3.up * rise, 0, side, out _, side.magnitude + Radius, transform);
                 }
                 collisionFlags |= blocked ? CollisionFlags.Sides : CollisionFlags.None;
                 position += blocked ? Vector3.zero : side;
