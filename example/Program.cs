@@ -193,7 +193,7 @@ public static class Game
         Player_Look look = camera.AddComponent<Player_Look>();
         look.MouseXName = "MouseX";
         look.MouseYName = "MouseY";
-        look.Sensitivity = 90;
+        look.Sensitivity = 1.5f;
         typeof(Player_Look).GetField("PlayerBody", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(look, player.transform);
         PickUpObject pickup = camera.AddComponent<PickUpObject>();
         pickup.player = camera;

@@ -24,7 +24,8 @@ public class BombTimer : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        timer -= Time.deltaTime;
+        // Stops at zero, so the clock shows 00:00 while the lose image is up.
+        timer = Mathf.Max(timer - Time.deltaTime, 0);
 
         // Worked example: timer 125.7 gives 2 minutes and 125.7 % 60 = 5.7, floored to 5, shown as
         // "02:05".
@@ -39,7 +40,7 @@ public class BombTimer : MonoBehaviour
             Debug.Log("GAMEOVER");
             EndingImage.enabled = true;
             EndingImage.sprite = LoseSprite;
-            // Keeps counting every frame while timer stays at or below zero, so the title scene
+            // Keeps counting every frame while timer stays at zero, so the title scene
             // loads about five seconds after the lose image appears.
             gameovertimer += Time.deltaTime;
             if (gameovertimer >= 5)

@@ -31,11 +31,10 @@ public class ButtonWinCheck : MonoBehaviour
             Debug.Log("WIN");
             EndingImage.enabled = true;
             EndingImage.sprite = WinSprite;
-            // Overwrites the text only after BombTimer has written it, so the "--:--" shown
-            // depends on script update order.
-            Bombtime.Timer.text = "--:--";
-            // The timer text keeps counting down meanwhile, so a loss can still trigger inside
+            // BombTimer is stopped, so it neither writes over "--:--" nor shows a loss inside
             // these five seconds.
+            Bombtime.Timer.text = "--:--";
+            Bombtime.enabled = false;
             gameovertimer += Time.deltaTime;
             if (gameovertimer >= 5)
             {

@@ -33,11 +33,13 @@ public class InteractWithObj : MonoBehaviour
                 Debug.DrawRay(transform.position, transform.TransformDirection(Vector3.forward) * hit.distance, Color.yellow);
                 Debug.Log("INTERACTION AVAILABLE");
                 
-                // performinteraction stays true while hitting some other object, until the ray
-                // hits nothing.
                 if (hit.collider.gameObject == interactedobject)
                 {
                     performinteraction = true;
+                }
+                else
+                {
+                    performinteraction = false;
                 }
 
             }

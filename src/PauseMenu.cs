@@ -43,8 +43,8 @@ public class PauseMenu : MonoBehaviour
         PauseOpen = true;
         PausePanel.SetActive(true);
         Time.timeScale = 0;
-        // The cursor is unlocked so the panel buttons can be clicked; unpausing does not relock
-        // it.
+        // The cursor is unlocked so the panel buttons can be clicked; unpausing locks and hides it
+        // again.
         Cursor.lockState = CursorLockMode.None;
     }
 
@@ -54,6 +54,8 @@ public class PauseMenu : MonoBehaviour
         PauseOpen = false;
         PausePanel.SetActive(false);
         Time.timeScale = 1;
+        Cursor.lockState = CursorLockMode.Locked;
+        Cursor.visible = false;
     }
 
     void ReturnToMenu()

@@ -77,11 +77,14 @@ public class PickUpObject : MonoBehaviour
             // every frame.
             heldobj.GetComponent<Rigidbody>().isKinematic = false;
         }
-        // Runs every frame while not holding, reapplying a downward velocity of 1 to whatever
-        // heldobj is, including the placeholder.
+        // Runs every frame while not holding; only an object just dropped, still parented to the
+        // player, is given a downward velocity of 1.
         if (holding == false)
         {
-            heldobj.GetComponent<Rigidbody>().velocity = new Vector3(0f, -1f, 0f);
+            if (heldobj.transform.parent == player.transform)
+            {
+                heldobj.GetComponent<Rigidbody>().velocity = new Vector3(0f, -1f, 0f);
+            }
             heldobj.transform.parent = null;
             heldobj = placeholderobj;
             holding = false;

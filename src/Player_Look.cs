@@ -44,10 +44,10 @@ public class Player_Look : MonoBehaviour
 
     void RotateCamera()
     {
-        // Scaled by deltaTime, so Sensitivity is in degrees per second per axis unit; look also
-        // freezes at timeScale 0.
-        float MouseX = Input.GetAxis(MouseXName) * Sensitivity * Time.deltaTime;
-        float MouseY = Input.GetAxis(MouseYName) * Sensitivity * Time.deltaTime;
+        // The mouse axes are already this frame's movement, so Sensitivity is in degrees per axis
+        // unit; scaled by timeScale so look freezes at timeScale 0.
+        float MouseX = Input.GetAxis(MouseXName) * Sensitivity * Time.timeScale;
+        float MouseY = Input.GetAxis(MouseYName) * Sensitivity * Time.timeScale;
 
         XClamp += MouseY;
 

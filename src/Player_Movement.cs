@@ -54,8 +54,9 @@ public class Player_Movement : MonoBehaviour
         HMove = transform.right * hort;
 
         // The combined input is clamped to length 1 so diagonal movement is not faster. SimpleMove
-        // applies gravity itself, and its speed is in units per second.
-        ThePlayer.SimpleMove(Vector3.ClampMagnitude(FMove + HMove, 1) * Speed);
+        // applies gravity itself, and its speed is in units per second; while jumping, JumpingEvent
+        // moves the player sideways, so only gravity is applied here.
+        ThePlayer.SimpleMove(Jumping ? Vector3.zero : Vector3.ClampMagnitude(FMove + HMove, 1) * Speed);
         jumpingfunction();
         if (vert != 0 || hort != 0)
         {
@@ -94,7 +95,7 @@ public class Player_Movement : MonoBehaviour
             ThePlayer.Move(Vector3.ClampMagnitude(FMove + HMove, 1) * Speed * Time.deltaTime);
             Airtime += Time.deltaTime;
             yield return null;
-        } while (!ThePlayer.isGrounded && ThePlayer.collisionFlags != CollisionFlags.Above);
+        } while (!ThePlayer.isGrounded && (ThePlayer.collisionFlags & CollisionFlags.Above) == 0);
 
         Jumping = false;
         ThePlayer.slopeLimit = 45f;

@@ -145,6 +145,11 @@ public class JobTests
         Assert.Contains("held - ", Play("Mouse0", "1"));
         Assert.Null(shovel.transform.parent);
         Assert.Equal(0.85f, shovel.transform.position.y, 2);
+        // Looked at while it falls, it falls freely.
+        shovel.transform.position = new Vector3(0, 2, 1.2f);
+        Face(0);
+        Play("0.6");
+        Assert.Equal(0.85f, shovel.transform.position.y, 2);
     }
 
     [Fact]
@@ -183,9 +188,11 @@ public class JobTests
     {
         Assert.Contains("cursor Locked hidden", Play("click Play"));
         Assert.EndsWith("yaw 45 pitch 0", Play("0.5 MouseX=1"));
-        Assert.EndsWith("yaw 45 pitch 45", Play("0.5 MouseY=1"));
-        Assert.EndsWith("yaw 45 pitch 90", Play("2 MouseY=1"));
-        Assert.EndsWith("yaw 45 pitch -90", Play("3 MouseY=-1"));
+        // A mouse move turns by Sensitivity a unit, however long its frame.
+        Assert.EndsWith("yaw 90 pitch 0", Play("MouseX=30"));
+        Assert.EndsWith("yaw 90 pitch 45", Play("0.5 MouseY=1"));
+        Assert.EndsWith("yaw 90 pitch 90", Play("2 MouseY=1"));
+        Assert.EndsWith("yaw 90 pitch -90", Play("3 MouseY=-1"));
     }
 
     [Fact]
@@ -203,6 +210,11 @@ public class JobTests
         Assert.True(Player.position.y > 2);
         Play("1");
         Assert.Equal(1, Player.position.y, 3);
+        // Sideways in the air at walking speed, not twice it: 13 frames, and the first counts twice.
+        Player.position = new Vector3(0, 1, 0);
+        Play("Jump Vertical=1", "0.2 Vertical=1");
+        Assert.InRange(-Player.position.z, 0.65f, 0.75f);
+        Play("1");
         CharacterController controller = Player.GetComponent<CharacterController>();
         Player.position = new Vector3(-7.5f, 2.2f, 0);
         Face(90);
@@ -221,9 +233,9 @@ public class JobTests
         Play("click Play");
         Assert.Contains("clock 04:59 | prompt \"Left Click to Pick up objects\" | hint Controls | ending - | held - | shown - | pause open | cursor None shown", Play("Escape", "2"));
         Assert.Equal(0, Time.timeScale);
-        Assert.Contains("clock 04:59 | prompt \"Left Click to Pick up objects\" | hint Controls | ending - | held - | shown - | pause closed | cursor None hidden", Play("Escape"));
+        Assert.Contains("clock 04:59 | prompt \"Left Click to Pick up objects\" | hint Controls | ending - | held - | shown - | pause closed | cursor Locked hidden", Play("Escape"));
         Assert.Contains("clock 04:57", Play("2"));
-        Assert.Contains("pause closed", Play("Escape", "click Resume"));
+        Assert.Contains("pause closed | cursor Locked hidden", Play("Escape", "click Resume"));
         Assert.Contains("clock 04:59 | prompt \"Left Click to Pick up objects\" | hint Controls | ending - | held - | shown - | pause closed", Play("Escape", "click Restart"));
         Assert.StartsWith("title", Play("Escape", "click Menu"));
         Play("click Play", "Escape", "click Quit");

@@ -26,11 +26,13 @@ namespace UnityEngine
                 script.started = true;
                 Send(script, "Start");
             }
+            // One started during this Update ran to its first yield already and resumes next frame.
+            var resumed = coroutines.ToArray();
             foreach (MonoBehaviour script in scripts.Where(s => s.started && Running(s)))
             {
                 Send(script, "Update");
             }
-            foreach (var coroutine in coroutines.ToArray())
+            foreach (var coroutine in resumed)
             {
                 if (!Running(coroutine.owner) || !coroutine.routine.MoveNext())
                 {

@@ -128,6 +128,8 @@ namespace UnityEngine
         public static int FloorToInt(float f) => (int)MathF.Floor(f);
 
         public static float Lerp(float a, float b, float t) => a + (b - a) * Math.Clamp(t, 0, 1);
+
+        public static float Max(float a, float b) => Math.Max(a, b);
     }
 
     public struct Color
