@@ -21,13 +21,14 @@ namespace UnityEngine
         {
             Physics.Step();
             MonoBehaviour[] scripts = Object.FindObjectsOfType<MonoBehaviour>();
+            // One started during this frame's Start or Update ran to its first yield already and
+            // resumes next frame.
+            var resumed = coroutines.ToArray();
             foreach (MonoBehaviour script in scripts.Where(s => !s.started && Running(s)))
             {
                 script.started = true;
                 Send(script, "Start");
             }
-            // One started during this Update ran to its first yield already and resumes next frame.
-            var resumed = coroutines.ToArray();
             foreach (MonoBehaviour script in scripts.Where(s => s.started && Running(s)))
             {
                 Send(script, "Update");
