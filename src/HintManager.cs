@@ -49,7 +49,7 @@ public class HintManager : MonoBehaviour
             if(timer <= 0)
             {
                 timer = ShrinkTime;
-                HintImage.transform.localScale = new Vector3(0, 0, 0);
+                HintImage.transform.localScale = Vector3.zero;
                 StartTimer = false;
             }
             else

@@ -83,7 +83,7 @@ public class PickUpObject : MonoBehaviour
         {
             if (heldobj.transform.parent == player.transform)
             {
-                heldobj.GetComponent<Rigidbody>().velocity = new Vector3(0f, -1f, 0f);
+                heldobj.GetComponent<Rigidbody>().velocity = Vector3.down;
             }
             heldobj.transform.parent = null;
             heldobj = placeholderobj;
