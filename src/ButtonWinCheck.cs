@@ -24,7 +24,6 @@ public class ButtonWinCheck : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        BombInputManager.checkStatus();
         Debug.Log(BombInputManager.checkStatus());
         if (BombInputManager.checkStatus())
         {
