@@ -9,12 +9,12 @@ using Object = UnityEngine.Object;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of ../shared/JOBS.md, played through the scenes that example/ builds with typed
+/// One test for each thing a player does, played through the scenes that example/ builds with typed
 /// input lines; a test only sets the player's facing or position before what it tries.
 /// </summary>
-public class JobTests
+public class PlayTests
 {
-    public JobTests()
+    public PlayTests()
     {
         Console.SetError(TextWriter.Null);
         Game.Start();
